@@ -16,6 +16,17 @@ public class Selection_Elements
     public GameObject NextBtn, PrevBtn;
 }
 
+//stats and price of one car//
+[System.Serializable]
+public class PlayerAttributes
+{
+    public GameObject PlayerObject;
+    public int Speed, Handling, Acceleration;//0 to 100, as the bars read them
+    public string Info;
+    public int coinsRequired;
+    public bool locked;
+}
+
 /// <summary>
 /// Car selection screen: browse, buy with coins, and choose the car used in play.
 /// </summary>
