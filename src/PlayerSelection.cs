@@ -56,7 +56,7 @@ public class PlayerSelection : MonoBehaviour
         // Re-read every frame so the coin display tracks changes made elsewhere.
         totalCoins = PlayerPrefs.GetInt("TotalCoins", 0);
         Selection_UI.PriceText.text = totalCoins.ToString();
-        Debug.Log("value of current player prefs : " + PlayerPrefs.GetInt(Players[current].ToString(), 0) + "current player : " + Players[current].PlayerObject);
+        Debug.Log("value of current player prefs : " + PlayerPrefs.GetInt(Players[current].PlayerObject.ToString(), 0) + "current player : " + Players[current].PlayerObject);
         
     }
 
