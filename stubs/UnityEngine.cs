@@ -390,7 +390,14 @@ namespace UnityEngine
 
     public class CharacterController : Component
     {
-        public void Move(Vector3 motion) => transform.position = transform.position + motion;
+        /// <summary>
+        /// Moves its transform; the ground, at height 0, stops it falling.
+        /// </summary>
+        public void Move(Vector3 motion)
+        {
+            Vector3 moved = transform.position + motion;
+            transform.position = new Vector3(moved.x, Math.Max(moved.y, 0), moved.z);
+        }
     }
 
     /// <summary>
@@ -426,7 +433,7 @@ namespace UnityEngine
         }
 
         public static IEnumerable<GameObject> Active() => objects.Where(o => o.activeInHierarchy);
-        internal static IEnumerable<T> Components<T>() => Active().SelectMany(o => o.components).OfType<T>();
+        public static IEnumerable<T> Components<T>() => Active().SelectMany(o => o.components).OfType<T>();
 
         internal static AsyncOperation Load(string scene)
         {
