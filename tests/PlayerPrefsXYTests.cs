@@ -2,9 +2,6 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The engine's state is static, so the tests run one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 public class PlayerPrefsXYTests
 {
     [Fact]
