@@ -407,7 +407,7 @@ namespace UnityEngine
     public static class Engine
     {
         public static Action<string> sceneBuilder;
-        public static readonly List<GameObject> objects = new List<GameObject>();
+        internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Invoke> invokes = new List<Invoke>();
         static readonly List<Routine> routines = new List<Routine>();
         internal static double time;
