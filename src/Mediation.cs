@@ -20,9 +20,8 @@ public class Mediation : MonoBehaviour
         // Other scripts call Mediation.instance from their own Start, so this object must run
         // Start first or already exist.
         instance = this;
-        string appId = admobAppId;
         // Initialize the Google Mobile Ads SDK.
-        MobileAds.Initialize(appId);
+        MobileAds.Initialize(admobAppId);
         RequestInterstitial();
     }
 
@@ -63,8 +62,7 @@ public class Mediation : MonoBehaviour
 
     public void RequestBanner()
     {
-        string adUnitId = admobBannerId;
-        bannerView = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Top);
+        bannerView = new BannerView(admobBannerId, AdSize.SmartBanner, AdPosition.Top);
         AdRequest request = new AdRequest.Builder().Build();
         bannerView.LoadAd(request);
         bannerView.Show();
@@ -72,8 +70,7 @@ public class Mediation : MonoBehaviour
 
     public void RequestInterstitial()
     {
-        string adUnitId = admobInterstitialId;
-        interstitial = new InterstitialAd(adUnitId);
+        interstitial = new InterstitialAd(admobInterstitialId);
         AdRequest request = new AdRequest.Builder().Build();
         interstitial.LoadAd(request);
     }

@@ -121,10 +121,8 @@ public class PlayerSelection : MonoBehaviour
         // 400.
         if (totalCoins >= Players[current].coinsRequired && PlayerPrefs.GetInt(Players[current].PlayerObject.ToString(), 0) == 0)
         {
-            int tempCoins = totalCoins;
-            tempCoins -= Players[current].coinsRequired;
             // Uses the totalCoins cached in Update rather than reading PlayerPrefs again.
-            PlayerPrefs.SetInt("TotalCoins", tempCoins);
+            PlayerPrefs.SetInt("TotalCoins", totalCoins - Players[current].coinsRequired);
             Players[current].locked = false;
             PlayerPrefs.SetInt(Players[current].PlayerObject.ToString(), 1);
             Selection_UI.PlayBtn.interactable = true;
