@@ -13,7 +13,7 @@ public class PlayerPrefsXY
     public static bool GetBool(string name)
     {
         // Any stored value other than 1 reads as false; a missing key reads 0, so false.
-        return PlayerPrefs.GetInt(name) == 1 ? true : false;
+        return PlayerPrefs.GetInt(name) == 1;
     }
 
     public static bool GetBool(string name, bool defaultValue)

@@ -28,7 +28,7 @@ public class TraficAI : MonoBehaviour
         // wayPoints must be sized in the Inspector to at least the child count of Points.
         for (int i = 0; i < Points.transform.childCount; i++)
         {
-            wayPoints[i] = Points.transform.GetChild(i).transform;
+            wayPoints[i] = Points.transform.GetChild(i);
         }
 
     }
@@ -68,10 +68,10 @@ public class TraficAI : MonoBehaviour
         // Only vehicles spin tyres; the first wheel uses a fixed 200 instead of Tyer_speed.
         if (Human == false)
         {
-            tyer[0].transform.Rotate(200, 0, 0);
-            tyer[1].transform.Rotate(Tyer_speed, 0, 0);
-            tyer[2].transform.Rotate(Tyer_speed, 0, 0);
-            tyer[3].transform.Rotate(Tyer_speed, 0, 0);
+            tyer[0].Rotate(200, 0, 0);
+            tyer[1].Rotate(Tyer_speed, 0, 0);
+            tyer[2].Rotate(Tyer_speed, 0, 0);
+            tyer[3].Rotate(Tyer_speed, 0, 0);
         }
     }
 
@@ -93,7 +93,7 @@ public class TraficAI : MonoBehaviour
     {
         for (int i = 0; i < tyer.Length; i++)
         {
-            tyer[i].transform.Rotate(200, 0, 0);
+            tyer[i].Rotate(200, 0, 0);
         }
     }
 
