@@ -106,14 +106,14 @@ public class Mediation : MonoBehaviour
     {
         ShowOptions options = new ShowOptions();
         // Only logs the outcome; no reward is granted here.
-        options.resultCallback = AdCallbackhanler;
+        options.resultCallback = AdCallbackHandler;
         if (Advertisement.IsReady(zone))
         {
             Advertisement.Show(zone, options);
         }
     }
 
-    void AdCallbackhanler(ShowResult result)
+    void AdCallbackHandler(ShowResult result)
     {
         switch (result)
         {

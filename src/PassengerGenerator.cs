@@ -17,8 +17,8 @@ public class PassengerGenerator : MonoBehaviour
         randNumber = UnityEngine.Random.Range(1, 4);
         for (int i = 0; i < randNumber; i++)
             {
-            GameObject gridObject = Instantiate(Passengers[UnityEngine.Random.Range(0, Passengers.Length)], GenerationPoint[posCount].position, GenerationPoint[posCount].rotation);
-            gridObject.transform.parent = gameObject.transform;
+            GameObject passenger = Instantiate(Passengers[UnityEngine.Random.Range(0, Passengers.Length)], GenerationPoint[posCount].position, GenerationPoint[posCount].rotation);
+            passenger.transform.parent = gameObject.transform;
             posCount++;
             }
         

@@ -87,7 +87,7 @@ public class PickDrop : MonoBehaviour
 	public void Look(Transform target)
 	{
 		// Keeping this object's own height makes it turn only around the vertical axis.
-		Vector3 targetPosition1 = new Vector3(target.position.x, this.transform.position.y, target.position.z);
-		this.transform.LookAt(targetPosition1);
+		Vector3 targetPosition = new Vector3(target.position.x, this.transform.position.y, target.position.z);
+		this.transform.LookAt(targetPosition);
 	}
 }
