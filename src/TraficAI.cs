@@ -30,6 +30,8 @@ public class TraficAI : MonoBehaviour
         {
             wayPoints[i] = Points.transform.GetChild(i);
         }
+        // Slots past the last child stay empty, so the route keeps only the filled ones.
+        System.Array.Resize(ref wayPoints, Points.transform.childCount);
 
     }
     void Start()

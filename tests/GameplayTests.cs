@@ -151,4 +151,27 @@ public class GameplayTests
         Assert.Equal(new[] { 0, 1, 2, 3, 0, 1 }, reached.Take(6));
         Assert.NotEqual(tyre, car.GetChild(1).rotation);
     }
+
+    [Fact]
+    public void TrafficWithSpareWaypointSlotsGoesBackToTheFirst()
+    {
+        Play(1, 1);
+        Transform route = GameObject.Find("Walker Route").transform;
+        GameObject walker = new GameObject("Spare Walker");
+        walker.AddComponent<CharacterController>();
+        TraficAI traffic = walker.AddComponent<TraficAI>();
+        traffic.Points = route.gameObject;
+        traffic.wayPoints = new Transform[6];
+        traffic.Human = true;
+        traffic.speed = 10;
+        walker.transform.position = route.GetChild(0).position;
+        bool last = false, backAtFirst = false;
+        for (int frame = 0; frame < 600; frame++)
+        {
+            Game.Wait(Game.FrameLength);
+            last |= Vector3.Distance(walker.transform.position, route.GetChild(3).position) < 2;
+            backAtFirst |= last && Vector3.Distance(walker.transform.position, route.GetChild(0).position) < 2;
+        }
+        Assert.True(backAtFirst);
+    }
 }
