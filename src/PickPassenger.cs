@@ -147,7 +147,7 @@ public class PickPassenger : MonoBehaviour
             }
             // Reset runs once after 2 seconds, giving passengers time to walk off before counters
             // clear.
-            InvokeRepeating("Reset", 2.0f, 0.0f);
+            Invoke("Reset", 2.0f);
         }
     }
     public void Reset()

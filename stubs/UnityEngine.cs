@@ -91,6 +91,11 @@ namespace UnityEngine
             Engine.invokes.Add(new Engine.Invoke { owner = this, method = methodName, due = Engine.time + time, rate = repeatRate });
         }
 
+        /// <summary>
+        /// Calls the named method once, after time seconds.
+        /// </summary>
+        public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, 0);
+
         public void CancelInvoke() => Engine.invokes.RemoveAll(invoke => invoke.owner == this);
         public static void print(object message) => Debug.Log(message);
     }
