@@ -67,10 +67,10 @@ public class TraficAI : MonoBehaviour
                 destination = wayPoints[index];
             }
         }
-        // Only vehicles spin tyres; the first wheel uses a fixed 200 instead of Tyer_speed.
+        // Only vehicles spin tyres.
         if (Human == false)
         {
-            tyer[0].Rotate(200, 0, 0);
+            tyer[0].Rotate(Tyer_speed, 0, 0);
             tyer[1].Rotate(Tyer_speed, 0, 0);
             tyer[2].Rotate(Tyer_speed, 0, 0);
             tyer[3].Rotate(Tyer_speed, 0, 0);
@@ -95,7 +95,7 @@ public class TraficAI : MonoBehaviour
     {
         for (int i = 0; i < tyer.Length; i++)
         {
-            tyer[i].Rotate(200, 0, 0);
+            tyer[i].Rotate(Tyer_speed, 0, 0);
         }
     }
 
